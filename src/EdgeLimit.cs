@@ -1,8 +1,4 @@
 using HalconDotNet;
-using Kit_Windows;
-using Kit_Windows.Themes;
-using Kit_Windows.Usercontrol;
-using Kit_Windows.Usercontrol.NumericUpDownLab;
 using QT.VisionWindow;
 using QT.VisionWindow.Forms;
 using QT.VisionWindow.Model;

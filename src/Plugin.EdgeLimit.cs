@@ -1,13 +1,8 @@
-using KintaiT;
 using QT.VisionWindow;
-using QT.VisionWindow.ImageArithmetic;
-using QT.VisionWindow.ImageDevice;
-using QT.VisionWindow.ImageProcess;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using VisionControls;
-using Action = QT.VisionWindow.Action;
 
 namespace ZenviNo
 {
