@@ -277,9 +277,8 @@ namespace ZenviNo
         internal List<XYU> templatePose = new List<XYU>();
         internal void DataUp()
         {
-            // Only a received pose list updates the reference. A single-pose link leaves
-            // templatePose as it was.
-            if (L_result0.Count != 0)
+            // The linked pose becomes the reference, whether it came as a list or as one XYU.
+            if (Linkstring0 != null || L_result0.Count != 0)
             {
                 templatePose.Clear();
                 XYU xyu = new XYU();
@@ -414,7 +413,7 @@ namespace ZenviNo
                         // Position correction runs only when the linked pose has a non-zero X. It
                         // maps the taught pose in templatePose[0] onto the current pose, so both
                         // rectangles move with the part. templatePose is filled only by DataUp,
-                        // and only when a pose list was received.
+                        // from the linked pose.
                         if (point1.Point.X != 0)
                         {
                             HTuple homMat;
