@@ -50,6 +50,8 @@ namespace ZenviNo
             linkControls1.Text = edgeLimit.Linkstring1;
             linkControls2.Text = edgeLimit.Linkstring0;
             edgeLimit.LoadFrom();
+            // The grid selects a row as it is added, before its name is set: show the selection now.
+            dataGridView1_SelectionChanged(dataGridView1, e);
             hWindow_Final1.viewWindow.displayROI(regions);
             edgeLimit.Getimage();
         }
@@ -138,6 +140,7 @@ namespace ZenviNo
             edgeLimit.L_prePorcessing.Add(new ItemType(type, type + n, (EdgeitemBase)Activator.CreateInstance(stepTypes[type])));
             int index = dataGridView1.Rows.Add(true, type, type + n);
             dataGridView1.Rows[index].Selected = true;
+            dataGridView1_SelectionChanged(dataGridView1, e);
         }
 
         private void dataGridView1_CurrentCellDirtyStateChanged(object sender, EventArgs e)
