@@ -20,6 +20,7 @@ namespace EdgeLimitTests
         internal ImageSource source;
         internal Cthread job;
         internal EdgeLimit module;
+        internal static readonly Brush Dark = new SolidBrush(Color.FromArgb(40, 40, 40));
 
         /// <summary>A 320 x 240 light image with the given dark parts.</summary>
         internal static HImage Draw(params Rectangle[] parts)
@@ -27,7 +28,7 @@ namespace EdgeLimitTests
             return Paint(graphics =>
             {
                 foreach (Rectangle part in parts)
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(40, 40, 40)), part);
+                    graphics.FillRectangle(Dark, part);
             });
         }
 
