@@ -11,8 +11,6 @@ namespace HalconDotNet
     {
         internal readonly object[] v;
 
-        public HTuple() => v = new object[0];
-
         public HTuple(int value) => v = new object[] { value };
 
         public HTuple(double value) => v = new object[] { value };
