@@ -73,11 +73,6 @@ namespace EdgeLimitTests
             return job.GeOutPutParamByName("边缘超限1." + name, DataType.Double);
         }
 
-        internal void AddStep(string type, EdgeitemBase item, bool enable = true)
-        {
-            module.L_prePorcessing.Add(new ItemType(type, type + module.L_prePorcessing.Count, item) { enable = enable });
-        }
-
         internal static XYU Pose(double row, double column)
         {
             XYU pose = new XYU();
