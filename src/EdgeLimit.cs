@@ -100,7 +100,8 @@ namespace ZenviNo
             // A default rotated rectangle is added to L_regions. Without it, the SearchRegion
             // getter in the next line would return a null region.
             UI_EdgeLimit.Instance.hWindow_Final1.viewWindow.genRect2(50, 50, 0, 200, 100, ref L_regions);
-            hRegion = inputImage.ReduceDomain(SearchRegion).Threshold(minThreshold, maxThreshold);
+            if (inputImage != null)
+                hRegion = inputImage.ReduceDomain(SearchRegion).Threshold(minThreshold, maxThreshold);
             SelectItem item = new SelectItem();
             item.SelectType = "area";
             item.AreaDownLimit = 100;
@@ -201,11 +202,11 @@ namespace ZenviNo
                 UI_EdgeLimit.Instance.comboBox9.SelectedIndex = 0;
             else
                 UI_EdgeLimit.Instance.comboBox9.SelectedIndex = 1;
-            // This guarantees at least one ROI, because ExeModule reads L_regions[0] whenever the
-            // search region is not the whole image.
+            // This guarantees at least one ROI, because ExeModule reads the five rotated-rectangle
+            // values of L_regions[0] whenever the search region is not the whole image.
             if (L_regions.Count == 0)
             {
-                UI_EdgeLimit.Instance.hWindow_Final1.viewWindow.genRect1(50, 50, 400, 400, ref L_regions);   //添加一个矩形区域
+                UI_EdgeLimit.Instance.hWindow_Final1.viewWindow.genRect2(225, 225, 0, 175, 175, ref L_regions);   //添加一个矩形区域
             }
             UI_EdgeLimit.Instance.regions = L_regions;
         }
@@ -511,7 +512,7 @@ namespace ZenviNo
                                 // components A, B and C, this case yields A minus B minus C.
                                 resultRegion = resultRegion.Connection();
                                 HOperatorSet.CountObj(resultRegion, out num);
-                                HRegion cRegion = resultRegion.SelectObj(1);
+                                HRegion cRegion = num > 0 ? resultRegion.SelectObj(1) : resultRegion;
                                 // When there is one component or none, the loop body never runs
                                 // and the first selection is the result unchanged.
                                 for (int j = 1; j < num; j++)
@@ -525,7 +526,7 @@ namespace ZenviNo
                             case "区域相交":
                                 resultRegion = resultRegion.Connection();
                                 HOperatorSet.CountObj(resultRegion, out num);
-                                HRegion dregion = resultRegion.SelectObj(1);
+                                HRegion dregion = num > 0 ? resultRegion.SelectObj(1) : resultRegion;
                                 for (int j = 1; j < num; j++)
                                 {
                                     var b = resultRegion.SelectObj(j + 1);
@@ -539,7 +540,7 @@ namespace ZenviNo
                             case "区域补集":
                                 resultRegion = resultRegion.Connection();
                                 HOperatorSet.CountObj(resultRegion, out num);
-                                HRegion sRegion = resultRegion.SelectObj(1);
+                                HRegion sRegion = num > 0 ? resultRegion.SelectObj(1) : resultRegion;
                                 for (int j = 1; j < num; j++)
                                 {
                                     var b = resultRegion.SelectObj(j + 1);

@@ -64,6 +64,9 @@ namespace ZenviNo
             else
                 edgeLimit.Linkstring0 = link;
             edgeLimit.Getimage();
+            // A newly linked pose is taught at once, as it is when the form opens.
+            if (sender == linkControls2)
+                edgeLimit.DataUp();
         }
 
         private void cRadioBox1_CheckedChanged(object sender, EventArgs e)

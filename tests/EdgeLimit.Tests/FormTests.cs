@@ -46,6 +46,15 @@ namespace EdgeLimitTests
         }
 
         [Fact]
+        public void LoadFromAddsARotatedSearchRectangleWhenThereIsNone()
+        {
+            host.module.L_regions.Clear();
+            host.module.LoadFrom();
+            host.source.image = Host.Draw(new Rectangle(100, 100, 60, 40));
+            Assert.Equal("OK", host.Run());
+        }
+
+        [Fact]
         public void ControlsWriteTheSettingsBack()
         {
             EdgeLimit module = host.module;

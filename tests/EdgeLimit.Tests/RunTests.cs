@@ -15,6 +15,14 @@ namespace EdgeLimitTests
         }
 
         [Fact]
+        public void ModuleAddedBeforeTheImageArrivesRunsOnceItDoes()
+        {
+            Host host = Host.Join(null);
+            host.source.image = Host.Draw(new Rectangle(50, 40, 60, 40));
+            Assert.Equal("OK", host.Run());
+        }
+
+        [Fact]
         public void NothingFoundIsNgAndReturnsFalse()
         {
             Host host = Host.Join(Host.Draw());
