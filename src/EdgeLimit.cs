@@ -84,7 +84,7 @@ namespace ZenviNo
         [NonSerialized]
         internal List<HRegion> listregion = new List<HRegion>();
         [NonSerialized]
-        object sender1 = new object();
+        object linkedValue = new object();
 
 
         /// <summary>
@@ -223,18 +223,18 @@ namespace ZenviNo
                 if (Linkstring1 != null)
                 {
                     DataType E = UI_EdgeLimit.Instance.linkControls1.DataType;
-                    sender1 = unitCell.GeOutPutParamByName(Linkstring1, E);
-                    inputImage = (HImage)sender1;
+                    linkedValue = unitCell.GeOutPutParamByName(Linkstring1, E);
+                    inputImage = (HImage)linkedValue;
                 }
                 if (Linkstring0 != null)
                 {
                     DataType E = UI_EdgeLimit.Instance.linkControls2.DataType;
-                    sender1 = unitCell.GeOutPutParamByName(Linkstring0, E);
+                    linkedValue = unitCell.GeOutPutParamByName(Linkstring0, E);
                     // The pose link may carry a list or a single XYU. A failed list cast falls
                     // back to a single pose.
                     try
                     {
-                        L_result0 = (List<XYU>)sender1;
+                        L_result0 = (List<XYU>)linkedValue;
                         // From a list, only the first pose is used, and an empty list leaves
                         // point1 unchanged.
                         if (L_result0.Count > 0)
@@ -246,7 +246,7 @@ namespace ZenviNo
                     }
                     catch
                     {
-                        L_result1 = (XYU)sender1;
+                        L_result1 = (XYU)linkedValue;
                         point1.Point.X = L_result1.Point.X;
                         point1.Point.Y = L_result1.Point.Y;
                         point1.U = L_result1.U;
@@ -423,17 +423,17 @@ namespace ZenviNo
                             // the search rectangle and the allowed rectangle, so the two stay
                             // concentric.
                             HOperatorSet.VectorAngleToRigid(templatePose[0].Point.X, templatePose[0].Point.Y, templatePose[0].U, point1.Point.X, point1.Point.Y, point1.U, out homMat);
-                            HObject SearchRegionHtuple = new HObject();
-                            HObject regionPts = new HObject();
-                            HOperatorSet.AffineTransRegion(SehRegion, out SearchRegionHtuple, homMat, "nearest_neighbor");
-                            HOperatorSet.AffineTransRegion(region, out regionPts, homMat, "nearest_neighbor");
+                            HObject searchRegionTrans = new HObject();
+                            HObject regionTrans = new HObject();
+                            HOperatorSet.AffineTransRegion(SehRegion, out searchRegionTrans, homMat, "nearest_neighbor");
+                            HOperatorSet.AffineTransRegion(region, out regionTrans, homMat, "nearest_neighbor");
                             // The transformed copies replace the originals, and the temporaries
                             // are disposed right after. The later steps only ever see the
                             // corrected regions.
-                            SehRegion = new HRegion(SearchRegionHtuple);
-                            region = new HRegion(regionPts);
-                            SearchRegionHtuple.Dispose();
-                            regionPts.Dispose();
+                            SehRegion = new HRegion(searchRegionTrans);
+                            region = new HRegion(regionTrans);
+                            searchRegionTrans.Dispose();
+                            regionTrans.Dispose();
                         }
                     }
                     //获取搜索区域
@@ -960,7 +960,7 @@ namespace ZenviNo
         /// 序列化分配
         /// </summary>
         [OnDeserialized]
-        void OnSerializing(StreamingContext context)
+        void OnDeserialized(StreamingContext context)
         {
             if (result == null)
             {
