@@ -361,7 +361,7 @@ namespace ZenviNo
             try
             {
                 HRegion region = new HRegion();
-                bool a;
+                bool isOk;
                 // Everything that rebuilds the shared result lists and regions runs under this
                 // lock, so two runs of the same instance do not interleave.
                 lock (obj)
@@ -744,8 +744,8 @@ namespace ZenviNo
                         }
                         HTuple area, row, column;
                         HOperatorSet.AreaCenter(SelectResultRegion, out area, out row, out column);                     //面积计算
-                        HTuple row400, column400, radius400;
-                        HOperatorSet.SmallestCircle(SelectResultRegion, out row400, out column400, out radius400);                          //计算斑点的最小外接圆
+                        HTuple circumRow, circumColumn, circumRadius;
+                        HOperatorSet.SmallestCircle(SelectResultRegion, out circumRow, out circumColumn, out circumRadius);                          //计算斑点的最小外接圆
                         HTuple circularity;
                         HOperatorSet.Circularity(SelectResultRegion, out circularity);
                         HTuple compactness;
@@ -756,8 +756,8 @@ namespace ZenviNo
                         HOperatorSet.Rectangularity(SelectResultRegion, out rectangularity);
                         HTuple cirPhi;
                         HOperatorSet.OrientationRegion(SelectResultRegion, out cirPhi);
-                        HTuple cirHeight, cirWith, factor;
-                        HOperatorSet.HeightWidthRatio(SelectResultRegion, out cirHeight, out cirWith, out factor);
+                        HTuple cirHeight, cirWidth, factor;
+                        HOperatorSet.HeightWidthRatio(SelectResultRegion, out cirHeight, out cirWidth, out factor);
                         EdgeBlobResult edge = new EdgeBlobResult();
                         // Each value is formatted to text and parsed back as a double. It is then
                         // rounded to three decimals, so the table and the row-click matching both
@@ -765,13 +765,13 @@ namespace ZenviNo
                         edge.Row = Math.Round(Convert.ToDouble(row.ToString()), 3);             //行坐标
                         edge.Col = Math.Round(Convert.ToDouble(column.ToString()), 3);          //列坐标
                         edge.Area = Math.Round(Convert.ToDouble(area.ToString()), 3);           //面积
-                        edge.CircumcircleRadius = Math.Round(Convert.ToDouble(radius400.ToString()), 3);//外接圆半径
+                        edge.CircumcircleRadius = Math.Round(Convert.ToDouble(circumRadius.ToString()), 3);//外接圆半径
                         edge.circularity = Math.Round(Convert.ToDouble(circularity.ToString()), 3);//圆度
                         edge.compactness = Math.Round(Convert.ToDouble(compactness.ToString()), 3);//紧密度
                         edge.convexity = Math.Round(Convert.ToDouble(convexity.ToString()), 3);//凸度
                         edge.Rectangularity = Math.Round(Convert.ToDouble(rectangularity.ToString()), 3);//矩形度
                         edge.cirphi = Math.Round(Convert.ToDouble(cirPhi.ToString()), 3);//角度
-                        edge.cirwith = Math.Round(Convert.ToDouble(cirWith.ToString()), 3);//宽度
+                        edge.cirwith = Math.Round(Convert.ToDouble(cirWidth.ToString()), 3);//宽度
                         edge.cirheigh = Math.Round(Convert.ToDouble(cirHeight.ToString()), 3);//高度
                         // The blob keeps the HALCON object so a table click can redraw it later.
                         edge.region = SelectResultRegion;
@@ -783,7 +783,7 @@ namespace ZenviNo
                         AddOutPutParam("凸度", DataType.Double.ToString(), convexity);
                         AddOutPutParam("矩形度", DataType.Double.ToString(), rectangularity);
                         AddOutPutParam("角度", DataType.Double.ToString(), cirPhi);
-                        AddOutPutParam("宽度", DataType.Double.ToString(), cirWith);
+                        AddOutPutParam("宽度", DataType.Double.ToString(), cirWidth);
                         AddOutPutParam("长度", DataType.Double.ToString(), cirHeight);
                         AddOutPutParam("区域", DataType.HRegion.ToString(), new HRegion(SelectResultRegion));
 
@@ -815,9 +815,9 @@ namespace ZenviNo
                         {
                             if (L_resultBlob[i].Area < L_resultBlob[j].Area)
                             {
-                                EdgeBlobResult a0 = L_resultBlob[i];
+                                EdgeBlobResult temp = L_resultBlob[i];
                                 L_resultBlob[i] = L_resultBlob[j];
-                                L_resultBlob[j] = a0;
+                                L_resultBlob[j] = temp;
                             }
                         }
                     }
@@ -834,9 +834,9 @@ namespace ZenviNo
                                 // 90 keep their order.
                                 if (L_resultBlob[i].Row - L_resultBlob[j].Row > spanPixelNum / 2)
                                 {
-                                    EdgeBlobResult a0 = L_resultBlob[i];
+                                    EdgeBlobResult temp = L_resultBlob[i];
                                     L_resultBlob[i] = L_resultBlob[j];
-                                    L_resultBlob[j] = a0;
+                                    L_resultBlob[j] = temp;
                                 }
                             }
                         }
@@ -849,9 +849,9 @@ namespace ZenviNo
                                 // tolerance on column.
                                 if (L_resultBlob[i].Col - L_resultBlob[j].Col > spanPixelNum / 2 && Math.Abs(L_resultBlob[i].Row - L_resultBlob[j].Row) < spanPixelNum / 2)
                                 {
-                                    EdgeBlobResult a0 = L_resultBlob[i];
+                                    EdgeBlobResult temp = L_resultBlob[i];
                                     L_resultBlob[i] = L_resultBlob[j];
-                                    L_resultBlob[j] = a0;
+                                    L_resultBlob[j] = temp;
                                 }
                             }
                         }
@@ -890,23 +890,23 @@ namespace ZenviNo
                         result.Add(xyu);
                     }
                 }
-                a = true;
+                isOk = true;
                 // listregion keeps HALCON's object order from resultRegion. L_resultBlob was
                 // re-sorted above. Because of that, the region tested here and the pose in
                 // result[0] need not belong to the same blob.
                 if (listregion.Count != 0)
                 {
-                    HRegion hr1 = new HRegion();
+                    HRegion outside = new HRegion();
                     // The difference is whatever part of the first blob lies outside the shrunk
                     // allowed rectangle. When the search region is the whole image, region is
                     // still empty, so the whole blob counts as outside.
-                    hr1 = listregion[0].Difference(region);
+                    outside = listregion[0].Difference(region);
                     commonResult = new CommonResult();
                     // Any remaining area greater than zero, even a single pixel, fails the part.
-                    if (hr1.Area.D > 0)
+                    if (outside.Area.D > 0)
                     {
                         commonResult.str = "NG";
-                        a = false;
+                        isOk = false;
                     }
                     else
                     {
@@ -924,7 +924,7 @@ namespace ZenviNo
                 {
                     // When no blob is found, the status is NG, a zero pose is published so
                     // downstream links still get a value, and the step returns false.
-                    a = false;
+                    isOk = false;
                     commonResult = new CommonResult();
                     commonResult.str = "NG,标签分割异常";
                     ResultsList.Add(commonResult);
@@ -937,11 +937,11 @@ namespace ZenviNo
                     AddOutPutParam("点位置", DataType.XYU.ToString(), result[0]);
                     AddOutPutParam("点位置集合", DataType.XYU.ToString(), result);
                     AddOutPutParam("模块运行状态", DataType.Bool.ToString(), false);
-                    return a;
+                    return isOk;
                 }
 
                 AddOutPutParam("模块运行状态", DataType.Bool.ToString(), true);
-                return a;
+                return isOk;
             }
             catch (Exception ex)
             {
