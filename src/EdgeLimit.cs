@@ -338,11 +338,9 @@ namespace ZenviNo
                 if (e.RowIndex == -1)
                     return;
                 UI_EdgeLimit.Instance.hWindow_Final1.HobjectToHimage(inputImage);
-                HObject Region;
                 int index = Convert.ToInt32(UI_EdgeLimit.Instance.dgv_result.Rows[e.RowIndex].Cells[0].Value);
                 // The first cell holds a one-based position, hence the minus one.
-                Region = L_resultBlob[index - 1].region;
-                UI_EdgeLimit.Instance.hWindow_Final1.DispObj(Region, "orange");
+                UI_EdgeLimit.Instance.hWindow_Final1.DispObj(L_resultBlob[index - 1].region, "orange");
             }
             catch (Exception ex)
             {
@@ -405,7 +403,7 @@ namespace ZenviNo
                         // The detection rectangle is rebuilt from the first ROI on every run, so
                         // editing the ROI takes effect on the next execution. The arguments are
                         // row, column, angle and the two half-lengths.
-                        SehRegion.GenRectangle2(L_regions[0].getModelData()[0], L_regions[0].getModelData()[1], L_regions[0].getModelData()[2], L_regions[0].getModelData()[3], (L_regions[0].getModelData()[4]));
+                        SehRegion.GenRectangle2(L_regions[0].getModelData()[0], L_regions[0].getModelData()[1], L_regions[0].getModelData()[2], L_regions[0].getModelData()[3], L_regions[0].getModelData()[4]);
                         // This is the allowed rectangle, drawn two pixels smaller on each
                         // half-length than the search rectangle. For example, half-lengths of 200
                         // and 100 become 198 and 98. Any blob pixel that lands in that two-pixel
@@ -423,8 +421,8 @@ namespace ZenviNo
                             // the search rectangle and the allowed rectangle, so the two stay
                             // concentric.
                             HOperatorSet.VectorAngleToRigid(templatePose[0].Point.X, templatePose[0].Point.Y, templatePose[0].U, point1.Point.X, point1.Point.Y, point1.U, out homMat);
-                            HObject searchRegionTrans = new HObject();
-                            HObject regionTrans = new HObject();
+                            HObject searchRegionTrans;
+                            HObject regionTrans;
                             HOperatorSet.AffineTransRegion(SehRegion, out searchRegionTrans, homMat, "nearest_neighbor");
                             HOperatorSet.AffineTransRegion(region, out regionTrans, homMat, "nearest_neighbor");
                             // The transformed copies replace the originals, and the temporaries
@@ -678,11 +676,11 @@ namespace ZenviNo
                             {
                                 if (regionDrawMode == FillMode.Fill)
                                 {
-                                    HOperatorSet.SetDraw((HTuple)UI_EdgeLimit.Instance.hWindow_Final1.getHWindowControl().HalconWindow, "fill");
+                                    HOperatorSet.SetDraw(UI_EdgeLimit.Instance.hWindow_Final1.getHWindowControl().HalconWindow, "fill");
                                 }
                                 else
                                 {
-                                    HOperatorSet.SetDraw((HTuple)UI_EdgeLimit.Instance.hWindow_Final1.getHWindowControl().HalconWindow, "margin");
+                                    HOperatorSet.SetDraw(UI_EdgeLimit.Instance.hWindow_Final1.getHWindowControl().HalconWindow, "margin");
                                 }
                                 UI_EdgeLimit.Instance.hWindow_Final1.DispObj(resultRegion, "yellow");
                             }
@@ -690,11 +688,11 @@ namespace ZenviNo
                             {
                                 if (regionDrawMode == FillMode.Fill)
                                 {
-                                    HOperatorSet.SetDraw((HTuple)GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "fill");
+                                    HOperatorSet.SetDraw(GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "fill");
                                 }
                                 else
                                 {
-                                    HOperatorSet.SetDraw((HTuple)GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "margin");
+                                    HOperatorSet.SetDraw(GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "margin");
                                 }
                                 GetImageWindowControl().hwc_imageWindow.DispObj(resultRegion, "yellow");
                             }
@@ -727,11 +725,11 @@ namespace ZenviNo
                         {
                             if (outCircleDrawMode == FillMode.Fill)
                             {
-                                HOperatorSet.SetDraw((HTuple)GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "fill");
+                                HOperatorSet.SetDraw(GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "fill");
                             }
                             else
                             {
-                                HOperatorSet.SetDraw((HTuple)GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "margin");
+                                HOperatorSet.SetDraw(GetImageWindowControl().hwc_imageWindow.getHWindowControl().HalconWindow, "margin");
                             }
                             HTuple circleRow, circleColumn, circleRadius;
                             HOperatorSet.SmallestCircle(SelectResultRegion, out circleRow, out circleColumn, out circleRadius);
@@ -896,11 +894,10 @@ namespace ZenviNo
                 // result[0] need not belong to the same blob.
                 if (listregion.Count != 0)
                 {
-                    HRegion outside = new HRegion();
                     // The difference is whatever part of the first blob lies outside the shrunk
                     // allowed rectangle. When the search region is the whole image, region is
                     // still empty, so the whole blob counts as outside.
-                    outside = listregion[0].Difference(region);
+                    HRegion outside = listregion[0].Difference(region);
                     commonResult = new CommonResult();
                     // Any remaining area greater than zero, even a single pixel, fails the part.
                     if (outside.Area.D > 0)
